@@ -1,0 +1,35 @@
+/* Stand-in for devcon.dll, the Windows device-installation library that fmHidInstall calls
+   (Mono loads it as libdevcon.so). It installs and removes nothing: it prints each call and
+   answers through the status callback as the real library would. */
+#include <stdio.h>
+
+typedef void (*MsgEvent)(const unsigned short *data, int len);
+
+static MsgEvent output;
+
+int SetOutPutMsgFunc(MsgEvent callback)
+{
+    output = callback;
+    return 0;
+}
+
+/* Under Mono only the first character of each padded argument arrives: 'i' install, 'r' remove. */
+int DevCon(int argc, const char *a, const char *b, const char *c, const char *d)
+{
+    const char *command = a[0] == 'i' ? "install" : a[0] == 'r' ? "remove" : NULL;
+    char line[128];
+    unsigned short text[128];
+    int len;
+
+    if (command)
+        len = snprintf(line, sizeof line, "devcon %s of %s done.", command, b);
+    else
+        len = snprintf(line, sizeof line, "devcon command %s failed.", a);
+    printf("devcon: %s, %d arguments\n", command ? command : a, argc);
+    fflush(stdout);
+    for (int i = 0; i < len; i++)
+        text[i] = (unsigned char)line[i];
+    if (output)
+        output(text, len);
+    return command ? 0 : 1;
+}
