@@ -22,7 +22,7 @@ int DevCon(int argc, const char *a, const char *b, const char *c, const char *d)
     int len;
 
     if (command)
-        len = snprintf(line, sizeof line, "devcon %s of %s done.", command, b);
+        len = snprintf(line, sizeof line, "devcon %s done.", command);
     else
         len = snprintf(line, sizeof line, "devcon command %s failed.", a);
     printf("devcon: %s, %d arguments\n", command ? command : a, argc);
