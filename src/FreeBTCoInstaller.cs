@@ -49,6 +49,7 @@ namespace FreeBTInstallerCo
             // path separator.
             fmHidInstall.m_AppDir = install.Parameters["appdir"];
             Fh.ShowDialog();
+            Fh.Dispose();
             // m_Success is static and set by the dialog; throwing here makes the install fail.
             if (fmHidInstall.m_Success == false)
             {
@@ -63,6 +64,7 @@ namespace FreeBTInstallerCo
             p.Start();
             // Blocks until the setup tool exits; its exit code is not checked.
             p.WaitForExit();
+            p.Dispose();
             Commit(stateSaver);
         }
 
@@ -74,6 +76,7 @@ namespace FreeBTInstallerCo
             fmHidInstall.m_Install = false;
             // m_AppDir is not set here, so on uninstall CopyDriverFiles returns without copying.
             Fh.ShowDialog();
+            Fh.Dispose();
 
             //update settings
             Process p = new Process();
@@ -84,6 +87,7 @@ namespace FreeBTInstallerCo
             p.StartInfo = pi;
             p.Start();
             p.WaitForExit();
+            p.Dispose();
             // base.Uninstall runs last, after the drivers are removed and the uninstaller has
             // exited.
             base.Uninstall(savedState);
@@ -113,6 +117,10 @@ namespace FreeBTInstallerCo
                 {
                     //ignored
                 }
+            }
+            foreach (Process p in processes)
+            {
+                p.Dispose();
             }
             return res;
         }

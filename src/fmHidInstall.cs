@@ -83,8 +83,7 @@ namespace FreeBTInstallerCo
         private void DataReader(IntPtr pUnhandleData, int nLen)
         {
             // The buffer holds 2048 bytes, so nLen above 1024 UTF-16 characters makes Marshal.Copy
-            // throw; that case is only logged. The decoded string keeps the zero padding after the
-            // message.
+            // throw; that case is only logged. Only the nLen characters copied are decoded.
             byte[] MsgData = new byte[2048];
             try
             {
@@ -93,7 +92,7 @@ namespace FreeBTInstallerCo
                 Marshal.Copy(pUnhandleData, MsgData, 0, nLen * 2);
                 if (m_GetMsg != null)
                 {
-                    m_GetMsg(Encoding.Unicode.GetString(MsgData));
+                    m_GetMsg(Encoding.Unicode.GetString(MsgData, 0, nLen * 2));
                 }
             }
             catch (Exception ex)
@@ -169,12 +168,11 @@ namespace FreeBTInstallerCo
 
         public bool UninstallHidDrivers()
         {
-            // Stops at the first failed removal, so the keyboard and mouse removal is skipped if
-            // the joystick removal fails.
+            // Every removal runs, even after a failed one; the result is true only if all succeed.
             bool res = false;
             res = UninstallJoyDriver();
-            res = res && UninstallKeyboardDriver();
-            res = res && UninstallMouseDriver();
+            res = UninstallKeyboardDriver() && res;
+            res = UninstallMouseDriver() && res;
 
             return res;
         }
@@ -371,8 +369,8 @@ namespace FreeBTInstallerCo
                 UninstallHidDrivers();
                 System.Threading.Thread.Sleep(500);
                 this.CopyDriverFiles();
-                // If InstallHidDrivers returns false, no completion or failure hint is shown, but
-                // Next is still enabled.
+                // If InstallHidDrivers returns false, the failure hint is shown, which also clears
+                // m_Success.
                 if (InstallHidDrivers())
                 {
                     System.Threading.Thread.Sleep(1000);
@@ -386,6 +384,10 @@ namespace FreeBTInstallerCo
                     {
                         m_InternalResponse.Invoke(HINT_INSTALL_FAILED);
                     }
+                }
+                else
+                {
+                    m_InternalResponse.Invoke(HINT_INSTALL_FAILED);
                 }
                 m_InternalResponse.Invoke(NEXT_BTN_ENABLE);
             }
@@ -402,6 +404,10 @@ namespace FreeBTInstallerCo
                     {
                         m_InternalResponse.Invoke(HINT_UNINSTALL_FAILED);
                     }
+                }
+                else
+                {
+                    m_InternalResponse.Invoke(HINT_UNINSTALL_FAILED);
                 }
                 m_InternalResponse.Invoke(NEXT_BTN_ENABLE);
             }

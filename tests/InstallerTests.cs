@@ -102,6 +102,25 @@ public class InstallerTests : IDisposable
     }
 
     [Fact]
+    public void InstallShowsTheFailureHintAndFailsWhenADriverInstallReturnsAnError()
+    {
+        string message = null;
+        Environment.SetEnvironmentVariable("DEVCON_FAIL", "install");
+        try
+        {
+            Assert.Throws<Exception>(() =>
+                DriveDialog(() => NewInstaller().Install(new Hashtable()), form => message = form.Controls["lblMsg"].Text));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DEVCON_FAIL", null);
+        }
+
+        Assert.Equal(World.HINT_INSTALL_FAILED, message);
+        Assert.Equal("", SetupLog());
+    }
+
+    [Fact]
     public void UninstallEndsTheCompanionRemovesDriversAndRunsTheUninstallProgram()
     {
         string companion = appDir + "winds3test";
