@@ -42,8 +42,8 @@ namespace FreeBTInstallerCo
             InitializeComponent();
             // Both branches pass the same argument, so the culture does not depend on the UI
             // language.
-            string twoLetterLanguage = CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName;
-            if (twoLetterLanguage == "jpn")
+            string threeLetterLanguage = CultureInfo.CurrentUICulture.ThreeLetterISOLanguageName;
+            if (threeLetterLanguage == "jpn")
             {
                 AppCulture = CultureInfo.CreateSpecificCulture("");
             }
