@@ -333,15 +333,14 @@ namespace FreeBTInstallerCo
             }
             string dst = System.Environment.SystemDirectory;
             // GetFiles is outside the try, so a missing driver folder throws out of this method.
-            string[] __files = System.IO.Directory.GetFiles(m_AppDir + @"driver", "*.*");
-            int i = 0;
+            string[] files = System.IO.Directory.GetFiles(m_AppDir + @"driver", "*.*");
             try
             {
-                for (i = 0; i < __files.Length; i++)
+                for (int i = 0; i < files.Length; i++)
                 {
-                    string __file = __files[i];
-                    string __dstfile = dst + @"\" + System.IO.Path.GetFileName(__file);
-                    System.IO.File.Copy(__file, __dstfile, true);
+                    string file = files[i];
+                    string dstFile = dst + @"\" + System.IO.Path.GetFileName(file);
+                    System.IO.File.Copy(file, dstFile, true);
                 }
 
             }
