@@ -41,13 +41,13 @@ namespace FreeBTInstallerCo
         public override void Install(IDictionary stateSaver)
         {
             base.Install(stateSaver);
-            InstallContext install = this.Context;
+            InstallContext context = this.Context;
 
             fmHidInstall Fh = new fmHidInstall();
             fmHidInstall.m_Install = true;
             // The "appdir" parameter is joined straight to file names below, so it must end with a
             // path separator.
-            fmHidInstall.m_AppDir = install.Parameters["appdir"];
+            fmHidInstall.m_AppDir = context.Parameters["appdir"];
             Fh.ShowDialog();
             Fh.Dispose();
             // m_Success is static and set by the dialog; throwing here makes the install fail.
@@ -57,8 +57,8 @@ namespace FreeBTInstallerCo
             }
             //update settings
             Process p = new Process();
-            ProcessStartInfo pi = new ProcessStartInfo(install.Parameters["appdir"] + "FreeBTInstaller.exe");
-            pi.WorkingDirectory= install.Parameters["appdir"];
+            ProcessStartInfo pi = new ProcessStartInfo(context.Parameters["appdir"] + "FreeBTInstaller.exe");
+            pi.WorkingDirectory= context.Parameters["appdir"];
             pi.Arguments = "setup";
             p.StartInfo=pi;
             p.Start();
