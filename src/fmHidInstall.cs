@@ -439,7 +439,6 @@ namespace FreeBTInstallerCo
                         CurrentControl.Name + ".Width=" + CurrentControl.Width + "; " +
                         CurrentControl.Name + ".Height=" + CurrentControl.Height + "; "
                     );
-                Font f = CurrentControl.Font;
                 RecursiveReportControl(CurrentControl);
             }
         }
@@ -457,7 +456,6 @@ namespace FreeBTInstallerCo
                             c.Name + ".Width=" + c.Width + "; " +
                             c.Name + ".Height=" + c.Height + "; "
                         );
-                    Font f = c.Font;
                 }
             }
             return;
